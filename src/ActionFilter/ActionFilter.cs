@@ -20,7 +20,8 @@ namespace TelnoMex.ActionFilter
                 {
                     filterContext.Result = new JsonResult()
                     {
-                        Data = "_Logon_"
+                        Data = "_Logon_",
+                        JsonRequestBehavior = JsonRequestBehavior.AllowGet
                     };
                 }
                 else
@@ -46,7 +47,8 @@ namespace TelnoMex.ActionFilter
                 {
                     filterContext.Result = new JsonResult()
                     {
-                        Data = "_Logon_"
+                        Data = "_Logon_",
+                        JsonRequestBehavior = JsonRequestBehavior.AllowGet
                     };
                 }
                 else

@@ -95,7 +95,7 @@ namespace dalviDor.Controllers
             cheque.CHEQUE_NO = form["chequeNo"];
             cheque.AMOUNT = decimal.Parse(form["Amount"]);
             cheque.CASH_DATE = DateTime.Parse(form["CashDate"]);
-            cheque.BANK_ID = int.Parse(form["Bank_ID"]);
+            cheque.BANK_NAME_ID = int.Parse(form["Bank_ID"]);
             cheque.ISSUE_DATE = DateTime.Now;
             cheque.IS_ACTIVE = true;
             cheque.STATUS = 1;

@@ -73,7 +73,7 @@ namespace dalviDor.Content
 
             ViewBag.Route_ID = Routeid;
 
-            return View(vendorBoObject.GetAllVendorsByRouteID(Routeid));//All vendors
+            return View(vendorBoObject.GetAllVendorsByRouteId(Routeid));//All vendors
         }
         //
         // GET: /Routes/CheckSlipsValidation
@@ -303,7 +303,7 @@ namespace dalviDor.Content
         public ActionResult RouteVendorsList(int Routeid = 1)
         {
             VendorBO vendorBoObject = new VendorBO();
-            return View(vendorBoObject.GetAllVendorsByRouteID(Routeid));//All vendors
+            return View(vendorBoObject.GetAllVendorsByRouteId(Routeid));//All vendors
         }
 
         public ActionResult AddNewRoute()

@@ -4,7 +4,6 @@ using System.Web;
 using System.Web.Mvc;
 using BusinessEntities.EntityBO;
 using BusinessEntities.EnumClasses;
-using BusinessEntities.ExceptionHandler; 
 using DATAMODEL;
 
 using System.Web.UI.HtmlControls;

@@ -1,0 +1,6 @@
+namespace DATAMODEL.CUSTOM_MODEL
+{
+    public class VLedgerCM
+    {
+    }
+}
