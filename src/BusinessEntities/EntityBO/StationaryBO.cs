@@ -12,22 +12,29 @@ namespace BusinessEntities.EntityBO
 
         public List<ST_ISSUE_STOCK> GetAllIssueStationary(int routeId)
         {
-            throw new NotImplementedException();
+            return db.ST_ISSUE_STOCK.Where(x => x.ROUTE_ID == routeId && x.IS_FINISHED != true).OrderBy(x => x.ST_ISSUE_STK_ID).Take(2).ToList();
         }
 
         public List<CANCEL_SLIP> GetAllCancelSlipByIssueStkID(int issueId)
         {
-            throw new NotImplementedException();
+            return db.CANCEL_SLIP.Where(x => x.ST_ISSUE_STK_ID == issueId).OrderBy(x => x.CANCEL_NO).ToList();
         }
 
         public ST_ISSUE_STOCK getIssueStockByID(int id)
         {
-            throw new NotImplementedException();
+            return db.ST_ISSUE_STOCK.Find(id);
         }
 
         public void SerialStockStatusChangedByID(int id)
         {
-            throw new NotImplementedException();
+            ST_ISSUE_STOCK issue = db.ST_ISSUE_STOCK.Find(id);
+            long slips = issue.END_ISSUE_SERIAL.Value - issue.START_ISSUE_SERIAL.Value + 1;
+            long done = GetAllUsedSlipdsByISSueID(id).Select(x => x.SLIP_NO).Distinct().Count() + GetAllCancelSlipByIssueStkID(id).Count;
+            if (done >= slips)
+            {
+                issue.IS_FINISHED = true;
+                db.SaveChanges();
+            }
         }
 
         public ST_ISSUE_STOCK getIssueStockByDate(DateTime date)
@@ -62,7 +69,7 @@ namespace BusinessEntities.EntityBO
 
         public List<VENDOR_ROUTE_ENTRY> GetAllUsedSlipdsByISSueID(int issueId)
         {
-            throw new NotImplementedException();
+            return db.VENDOR_ROUTE_ENTRY.Where(x => x.ISSUE_ST_ID == issueId && x.SLIP_NO != -1).OrderBy(x => x.SLIP_NO).ToList();
         }
 
         public ST_ISSUE_STOCK getStationaryByID(int issueStId)
