@@ -3,6 +3,7 @@
 // this class lets EF6's own SQL Server provider write each command and rewrites its text for
 // SQLite, run through System.Data.SQLite 2.0.4.
 using System;
+using System.Data;
 using System.Data.Common;
 using System.Data.Entity.Core.Common;
 using System.Data.Entity.Core.Common.CommandTrees;
@@ -33,7 +34,8 @@ namespace Stubs
             SQLiteCommand command = new SQLiteCommand(Rewrite(sql.CommandText));
             foreach (DbParameter p in sql.Parameters)
             {
-                SQLiteParameter sp = new SQLiteParameter(p.ParameterName, p.DbType);
+                // System.Data.SQLite writes DateTime2 values in a format it can't read back.
+                SQLiteParameter sp = new SQLiteParameter(p.ParameterName, p.DbType == DbType.DateTime2 ? DbType.DateTime : p.DbType);
                 sp.Direction = p.Direction;
                 sp.IsNullable = p.IsNullable;
                 sp.Value = p.Value;

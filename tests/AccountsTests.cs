@@ -1,4 +1,7 @@
+using System.Collections.Specialized;
+using System.Web;
 using System.Web.Mvc;
+using TelnoMex.ActionFilter;
 using dalviDor.Controllers;
 using DalviDor.SessionManagement;
 using DATAMODEL;
@@ -32,6 +35,43 @@ namespace dalviDor.Tests
             new AccountsController().checkLogin(new USER { EMAIL = "u@x", PWD = "p" });
             Assert.NotNull(SessionHelper.UserSession);
             Assert.Null(SessionHelper.AdminSession);
+        }
+
+        [Fact]
+        public void FiltersAnswerAjaxWithLogonAndPagesWithRedirects()
+        {
+            SessionHelper.ResetSession();
+            ActionExecutingContext ajax = new ActionExecutingContext { HttpContext = new FakeContext("XMLHttpRequest") };
+            new UserSessionExpireFilterAttribute().OnActionExecuting(ajax);
+            JsonResult json = (JsonResult)ajax.Result;
+            Assert.Equal("_Logon_", json.Data);
+            Assert.Equal(JsonRequestBehavior.AllowGet, json.JsonRequestBehavior);
+
+            SessionHelper.UserSession = new USER { TYPE = 2 };
+            ActionExecutingContext page = new ActionExecutingContext { HttpContext = new FakeContext(null) };
+            new AdminSessionExpireFilterAttribute().OnActionExecuting(page);
+            Assert.Equal("AdminLogin", ((RedirectToRouteResult)page.Result).RouteValues["Action"]);
+        }
+
+        class FakeContext : HttpContextBase
+        {
+            readonly FakeRequest request;
+
+            public FakeContext(string requestedWith)
+            {
+                request = new FakeRequest { Requested = requestedWith };
+            }
+
+            public override HttpRequestBase Request { get { return request; } }
+        }
+
+        class FakeRequest : HttpRequestBase
+        {
+            public string Requested;
+
+            public override string this[string key] { get { return null; } }
+
+            public override NameValueCollection Headers { get { return new NameValueCollection { { "X-Requested-With", Requested } }; } }
         }
     }
 }
