@@ -1,8 +1,6 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using DATAMODEL;
-using DATAMODEL.CUSTOM_MODEL;
 
 namespace BusinessEntities.EntityBO
 {
@@ -12,22 +10,26 @@ namespace BusinessEntities.EntityBO
 
         public List<USER> allUsers()
         {
-            throw new NotImplementedException();
+            return db.USERs.ToList();
         }
 
         public void CreateUsers(USER user)
         {
-            throw new NotImplementedException();
+            db.USERs.Add(user);
+            db.SaveChanges();
         }
 
         public void UpdateUsers(USER user)
         {
-            throw new NotImplementedException();
+            USER stored = db.USERs.Find(user.USER_ID);
+            db.Entry(stored).CurrentValues.SetValues(user);
+            db.SaveChanges();
         }
 
         public void DeleteUsers(USER user)
         {
-            throw new NotImplementedException();
+            db.USERs.Remove(db.USERs.Find(user.USER_ID));
+            db.SaveChanges();
         }
     }
 }

@@ -1,8 +1,5 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
-using DATAMODEL;
-using DATAMODEL.CUSTOM_MODEL;
 
 namespace DATAMODEL.CUSTOM_MODEL
 {
@@ -12,17 +9,19 @@ namespace DATAMODEL.CUSTOM_MODEL
 
         public List<HEAD_NAME> getAllCashHeadName()
         {
-            throw new NotImplementedException();
+            return db.HEAD_NAME.ToList();
         }
 
         public void AddNewCashHead(CASH_HEAD cashHead)
         {
-            throw new NotImplementedException();
+            db.CASH_HEAD.Add(cashHead);
+            db.SaveChanges();
         }
 
         public void AddnewCashHeadName(HEAD_NAME head)
         {
-            throw new NotImplementedException();
+            db.HEAD_NAME.Add(head);
+            db.SaveChanges();
         }
     }
 }
