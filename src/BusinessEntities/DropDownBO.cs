@@ -1,8 +1,6 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using DATAMODEL;
-using DATAMODEL.CUSTOM_MODEL;
 
 namespace BusinessEntities.DropDownBO
 {
@@ -12,7 +10,7 @@ namespace BusinessEntities.DropDownBO
 
         public List<ST_ISSUE_STOCK> getALLDates()
         {
-            throw new NotImplementedException();
+            return db.ST_ISSUE_STOCK.Where(x => x.IS_FINISHED != true).ToList();
         }
     }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DATAMODEL;
-using DATAMODEL.CUSTOM_MODEL;
 
 namespace BusinessEntities.EntityBO
 {
@@ -39,32 +38,41 @@ namespace BusinessEntities.EntityBO
 
         public ST_ISSUE_STOCK getIssueStockByDate(DateTime date)
         {
-            throw new NotImplementedException();
+            return db.ST_ISSUE_STOCK.ToList().LastOrDefault(x => x.ISSUE_DATE <= date);
         }
 
         public List<MAIN_STOCK> getMainStock()
         {
-            throw new NotImplementedException();
+            return db.MAIN_STOCK.OrderBy(x => x.ST_TYPE_ID).ToList();
         }
 
         public MAIN_STOCK GetmainStockByID(int id)
         {
-            throw new NotImplementedException();
+            return db.MAIN_STOCK.Find(id);
         }
 
         public void AddnewMainStock(int stationaryId, int endSerial)
         {
-            throw new NotImplementedException();
+            MAIN_STOCK m = db.MAIN_STOCK.Find(stationaryId);
+            if (m != null && endSerial > m.END_SERIAL && !db.MAIN_STOCK.ToList().Any(x => x.ST_TYPE_ID == m.ST_TYPE_ID && x.START_SERIAL <= endSerial && x.END_SERIAL > m.END_SERIAL))
+            {
+                m.END_SERIAL = endSerial;
+                db.SaveChanges();
+            }
         }
 
         public bool AddnewStock(int startSerial, int endSerial, int stationaryId)
         {
-            throw new NotImplementedException();
+            if (endSerial < startSerial || db.MAIN_STOCK.ToList().Any(x => x.ST_TYPE_ID == stationaryId && x.START_SERIAL <= endSerial && x.END_SERIAL >= startSerial))
+                return false;
+            db.MAIN_STOCK.Add(new MAIN_STOCK { ST_TYPE_ID = stationaryId, START_SERIAL = startSerial, END_SERIAL = endSerial });
+            db.SaveChanges();
+            return true;
         }
 
         public List<ST_ISSUE_STOCK> getISSueStock()
         {
-            throw new NotImplementedException();
+            return db.ST_ISSUE_STOCK.ToList();
         }
 
         public List<VENDOR_ROUTE_ENTRY> GetAllUsedSlipdsByISSueID(int issueId)
@@ -74,17 +82,33 @@ namespace BusinessEntities.EntityBO
 
         public ST_ISSUE_STOCK getStationaryByID(int issueStId)
         {
-            throw new NotImplementedException();
+            return db.ST_ISSUE_STOCK.Find(issueStId);
         }
 
         public bool AddIssueStockByStockID(int issueType, long endSerial, int routeId)
         {
-            throw new NotImplementedException();
+            MAIN_STOCK m = db.MAIN_STOCK.ToList().FirstOrDefault(x => x.ST_TYPE_ID == issueType && x.START_SERIAL <= endSerial && x.END_SERIAL >= endSerial);
+            long? last = db.ST_ISSUE_STOCK.Where(x => x.ST_TYPE_ID == issueType).ToList().Max(x => x.END_ISSUE_SERIAL);
+            if (m == null || last >= endSerial)
+                return false;
+            db.ST_ISSUE_STOCK.Add(new ST_ISSUE_STOCK { ST_TYPE_ID = issueType, ROUTE_ID = routeId, START_ISSUE_SERIAL = Math.Max(m.START_SERIAL.Value, (last ?? 0) + 1), END_ISSUE_SERIAL = endSerial, ISSUE_DATE = DateTime.Today });
+            db.SaveChanges();
+            return true;
         }
 
         public void CancelSlips(string[] slips, int issueId)
         {
-            throw new NotImplementedException();
+            ST_ISSUE_STOCK i = db.ST_ISSUE_STOCK.Find(issueId);
+            long no;
+            foreach (string s in slips)
+            {
+                if (long.TryParse(s, out no) && no >= i.START_ISSUE_SERIAL && no <= i.END_ISSUE_SERIAL && !GetAllUsedSlipdsByISSueID(issueId).Any(x => x.SLIP_NO == no) && !GetAllCancelSlipByIssueStkID(issueId).Any(x => x.CANCEL_NO == no))
+                {
+                    db.CANCEL_SLIP.Add(new CANCEL_SLIP { ST_ISSUE_STK_ID = issueId, CANCEL_NO = no });
+                    db.SaveChanges();
+                }
+            }
+            SerialStockStatusChangedByID(issueId);
         }
     }
 }
