@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using DATAMODEL;
 using DATAMODEL.CUSTOM_MODEL;
+using BusinessEntities.EnumClasses;
 
 namespace BusinessEntities.EntityBO
 {
@@ -12,42 +13,83 @@ namespace BusinessEntities.EntityBO
 
         public List<BANK_RECORDS> GetAllBankRecords()
         {
-            throw new NotImplementedException();
+            return db.BANK_RECORDS.OrderBy(b => b.CASH_DATE).ToList();
         }
 
         public BANK_RECORDS GetBankRecordByID(int id)
         {
-            throw new NotImplementedException();
+            return db.BANK_RECORDS.Find(id);
         }
 
         public bool BankTransaction(BANK_TO_BANK_TRANSCT transact)
         {
-            throw new NotImplementedException();
+            int from = transact.BANKID_FROM ?? 0;
+            List<BANK_TO_BANK_TRANSCT> moves = db.BANK_TO_BANK_TRANSCT.Where(t => t.BANKID_TO == from || t.BANKID_FROM == from).ToList();
+            decimal balance = moves.Where(t => t.BANKID_TO == from).Sum(t => t.AMOUNT ?? 0)
+                - moves.Where(t => t.BANKID_FROM == from).Sum(t => t.AMOUNT ?? 0);
+            if (balance < (transact.AMOUNT ?? 0))
+            {
+                return false;
+            }
+            db.BANK_TO_BANK_TRANSCT.Add(transact);
+            db.SaveChanges();
+            return true;
         }
 
         public void DeleteBankTransaction(int id)
         {
-            throw new NotImplementedException();
+            BANK_TO_BANK_TRANSCT t = db.BANK_TO_BANK_TRANSCT.Find(id);
+            if (t != null)
+            {
+                db.BANK_TO_BANK_TRANSCT.Remove(t);
+                db.SaveChanges();
+            }
         }
 
         public void CancelChequeByID(int id)
         {
-            throw new NotImplementedException();
+            SetStatus(id, ChequeStatus.Cancelled);
+            db.SaveChanges();
         }
 
         public void AddnewCheque(BANK_RECORDS cheque)
         {
-            throw new NotImplementedException();
+            db.BANK_RECORDS.Add(cheque);
+            db.SaveChanges();
         }
 
         public void SubCashFromVendor(int vendorBranchId, double amount)
         {
-            throw new NotImplementedException();
+            PYMENT last = db.PYMENTs.Where(p => p.V_BRANCH_ID == vendorBranchId && p.IS_ACTIVE == true)
+                .OrderByDescending(p => p.PYMENT_ID).FirstOrDefault();
+            if (last != null)
+            {
+                last.ADVANCE_AMOUNT = (last.ADVANCE_AMOUNT ?? 0) - (decimal)amount;
+            }
+            else
+            {
+                VENDOR_BRANCH vb = db.VENDOR_BRANCH.Find(vendorBranchId);
+                db.PYMENTs.Add(new PYMENT { ADVANCE_AMOUNT = -(decimal)amount, V_BRANCH_ID = vendorBranchId, VENDOR_ID = vb.VENDOR_ID,
+                    CONTRACT_NO = vb.CONTRACT_NO, HEAD_NAME_ID = 1, TRANS_DATE = DateTime.Now });
+            }
+            db.SaveChanges();
         }
 
         public void ReplaceCheque(BANK_RECORDS cheque)
         {
-            throw new NotImplementedException();
+            SetStatus(cheque.BANK_ID, ChequeStatus.Replaced);
+            cheque.BANK_ID = 0;
+            db.BANK_RECORDS.Add(cheque);
+            db.SaveChanges();
+        }
+
+        void SetStatus(int id, ChequeStatus status)
+        {
+            BANK_RECORDS old = db.BANK_RECORDS.Find(id);
+            if (old != null)
+            {
+                old.STATUS = (int)status;
+            }
         }
 
         public VendorCreditDebitCM GetTotlCrditAndDbitbyVendorBrchID(int id)
@@ -62,7 +104,8 @@ namespace BusinessEntities.EntityBO
 
         public List<BANK_TO_BANK_TRANSCT> GetAllBankToBankTransact(int bankId)
         {
-            throw new NotImplementedException();
+            return db.BANK_TO_BANK_TRANSCT.Where(t => t.BANKID_TO == bankId || t.BANKID_FROM == bankId)
+                .OrderBy(t => t.TRANSACT_DATE).ToList();
         }
     }
 }
