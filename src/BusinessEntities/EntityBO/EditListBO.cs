@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DATAMODEL;
-using DATAMODEL.CUSTOM_MODEL;
 
 namespace BusinessEntities.EntityBO
 {
@@ -12,52 +11,76 @@ namespace BusinessEntities.EntityBO
 
         public List<ROUTE_ENTREES> getAllRouteEntries()
         {
-            throw new NotImplementedException();
+            return db.ROUTE_ENTREES.Where(x => x.IS_VERIFY != true).OrderBy(x => x.ENTRY_DATE).ToList();
         }
 
         public List<VENDOR_ROUTE_ENTRY> getAllVendorRouteEntries(int routeEntryId)
         {
-            throw new NotImplementedException();
+            return db.VENDOR_ROUTE_ENTRY.Where(x => x.R_ENTRY_ID == routeEntryId).OrderBy(x => x.R_ENTRY_V_BRANCH_ID).ToList();
         }
 
         public List<ROUTE_ENTREES> getAllVerifiedRouteEntries()
         {
-            throw new NotImplementedException();
+            return db.ROUTE_ENTREES.Where(x => x.IS_VERIFY == true).OrderBy(x => x.ENTRY_DATE).ToList();
         }
 
         public List<VENDOR_ROUTE_ENTRY> getAllVerifiedVendorRouteEntries(int routeEntryId)
         {
-            throw new NotImplementedException();
+            return db.VENDOR_ROUTE_ENTRY.Where(x => x.R_ENTRY_ID == routeEntryId && x.IS_VERIFY == true).OrderBy(x => x.R_ENTRY_V_BRANCH_ID).ToList();
         }
 
         public void EditRouteEntry(double machineW, int routeEntryId)
         {
-            throw new NotImplementedException();
+            ROUTE_ENTREES entry = db.ROUTE_ENTREES.Find(routeEntryId);
+            entry.Machine_W = machineW;
+            db.SaveChanges();
         }
 
         public ROUTE_ENTREES EditVendorEntry(double vendorWeightTotal, double machineW, int routeEntryId)
         {
-            throw new NotImplementedException();
+            ROUTE_ENTREES entry = db.ROUTE_ENTREES.Find(routeEntryId);
+            if (entry != null)
+            {
+                entry.Machine_W = machineW;
+                entry.TOTAL_W = vendorWeightTotal;
+                db.SaveChanges();
+            }
+            return entry;
         }
 
         public void EditAllVendorRouteEntry(int rEntryVBranchId, double weight)
         {
-            throw new NotImplementedException();
+            db.VENDOR_ROUTE_ENTRY.Find(rEntryVBranchId).V_WEIGHT = weight;
+            db.SaveChanges();
         }
 
         public void OKVendorEntriesBYRouteEntryID(int routeEntryId)
         {
-            throw new NotImplementedException();
+            db.ROUTE_ENTREES.Find(routeEntryId).IS_VERIFY = true;
+            getAllVendorRouteEntries(routeEntryId).ForEach(x => x.IS_VERIFY = true);
+            db.SaveChanges();
         }
 
         public bool ChangeVendorRate(DateTime startDate, DateTime endDate, int vBranchId, double rate)
         {
-            throw new NotImplementedException();
+            return SetRate(startDate, endDate, x => x.V_BRANCH_ID == vBranchId, rate);
         }
 
         public bool ChangeRouteRate(DateTime startDate, DateTime endDate, int routeId, double rate)
         {
-            throw new NotImplementedException();
+            return SetRate(startDate, endDate, x => x.VENDOR_BRANCH != null && x.VENDOR_BRANCH.ROUTE_ID == routeId, rate);
+        }
+
+        // Sets the rate on the chosen vendor rows whose entry falls within the period (whole days); false when none did.
+        private bool SetRate(DateTime startDate, DateTime endDate, Func<VENDOR_ROUTE_ENTRY, bool> chosen, double rate)
+        {
+            List<int> entryIds = db.ROUTE_ENTREES.ToList()
+                .Where(x => x.ENTRY_DATE >= startDate.Date && x.ENTRY_DATE < endDate.Date.AddDays(1)).Select(x => x.ID).ToList();
+            List<VENDOR_ROUTE_ENTRY> rows = db.VENDOR_ROUTE_ENTRY.ToList()
+                .Where(x => entryIds.Contains(x.R_ENTRY_ID ?? 0) && chosen(x)).ToList();
+            rows.ForEach(x => x.RATE = rate);
+            db.SaveChanges();
+            return rows.Count > 0;
         }
     }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DATAMODEL;
-using DATAMODEL.CUSTOM_MODEL;
 
 namespace BusinessEntities.EntityBO
 {
@@ -12,32 +11,43 @@ namespace BusinessEntities.EntityBO
 
         public List<ROUTE> GetAllRoutes()
         {
-            throw new NotImplementedException();
+            return db.ROUTEs.OrderBy(x => x.ROUTE_NAME).ToList();
         }
 
         public string getRouteNameByID(int id)
         {
-            throw new NotImplementedException();
+            ROUTE route = db.ROUTEs.Find(id);
+            return route == null ? "" : route.ROUTE_NAME;
         }
 
         public string GetRouteHeaderByID(int routeId, int driverId, int vehicleId, string entryDate)
         {
-            throw new NotImplementedException();
+            DRIVER driver = db.DRIVERs.Find(driverId);
+            VEHICLE vehicle = db.VEHICLEs.Find(vehicleId);
+            DateTime date;
+            return String.Format("Route: {0}, Driver: {1}, Vehicle: {2}, Date: {3}", getRouteNameByID(routeId),
+                driver == null ? "" : driver.DR_NAME, vehicle == null ? "" : vehicle.VEHICLE_NO,
+                DateTime.TryParse(entryDate, out date) ? date.ToString("yyyy-MM-dd") : entryDate);
         }
 
         public List<VENDOR_ROUTE_ENTRY> getAllUsedSlipsByISSueStID(int issueId)
         {
-            throw new NotImplementedException();
+            return db.VENDOR_ROUTE_ENTRY.Where(x => x.ISSUE_ST_ID == issueId && x.SLIP_NO != null && x.SLIP_NO != -1).ToList();
         }
 
         public void AddRoutes(string name)
         {
-            throw new NotImplementedException();
+            if (String.IsNullOrWhiteSpace(name))
+            {
+                throw new ArgumentException("A route needs a name.");
+            }
+            db.ROUTEs.Add(new ROUTE { ROUTE_NAME = name.Trim() });
+            db.SaveChanges();
         }
 
         public ROUTE getRouteByID(int id)
         {
-            throw new NotImplementedException();
+            return db.ROUTEs.Find(id);
         }
     }
 }
