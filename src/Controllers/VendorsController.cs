@@ -126,6 +126,7 @@ namespace dalviDor.Controllers {
                 } else {
                     int pyment_type = int.Parse(collection["pyment_type"]);
                     vbr.VENDOR_ID = Vendor_ID;
+                    vbr.VBNAME = collection["V_Name"];
                     vbr.PHONE_NO = collection["phone_no"];
                     vbr.ADDRESS = collection["Address"];
                     vbr.GOODS_ID = int.Parse(collection["Goods_id"]);
@@ -306,7 +307,6 @@ namespace dalviDor.Controllers {
                     p.BANK_ID = -1;
                     p.TRANS_DATE = DateTime.Parse(collection["Pyment_Date"]);
                     objvendor.AddnewPyment(p);
-                    return RedirectToAction("index");
 
                 } else if (pyment_type == 2) {
                     br.VANDOR_ID = vendorid;
