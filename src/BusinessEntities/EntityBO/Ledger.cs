@@ -29,7 +29,8 @@ namespace BusinessEntities.EntityBO
             l.Amount = l.Entries.Sum(v => (v.V_WEIGHT * v.RATE) ?? 0);
             l.Advance = vb.PYMENTs.Where(p => p.IS_ACTIVE == true).Sum(p => p.ADVANCE_AMOUNT ?? 0);
             l.Cheques = vb.BANK_RECORDS.Where(b => b.STATUS == (int)ChequeStatus.Active && b.IS_ACTIVE == true).Sum(b => b.AMOUNT ?? 0);
-            l.Balance = l.Advance + l.Cheques - (decimal)vb.VENDOR_ROUTE_ENTRY.Where(v => v.IS_VERIFY == true).Sum(v => (v.V_WEIGHT * v.RATE) ?? 0);
+            VendorCreditDebitCM balance = new BankBO().GetTotlCrditAndDbitbyVendorBrchID(vBranchId);
+            l.Balance = balance.TotalDebit - balance.Totalcredit;
             return l;
         }
     }
