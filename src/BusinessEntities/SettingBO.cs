@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using DATAMODEL;
@@ -18,9 +19,10 @@ namespace BusinessEntities.SettingBO
             return db.VEHICLEs.ToList();
         }
 
+        // Bank/AddBalanceToBank stores a nameless BANKS_NAME each time: it is no bank to list or choose.
         public List<BANKS_NAME> getAllBanks()
         {
-            return db.BANKS_NAME.ToList();
+            return db.BANKS_NAME.ToList().Where(b => !String.IsNullOrEmpty(b.BANK_NAME)).ToList();
         }
 
         public void AddnewDriver(DRIVER driver)
