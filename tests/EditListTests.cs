@@ -40,8 +40,8 @@ namespace dalviDor.Tests
             RoutesTests.Enter(s, "3,4,-1", "2024-04-10");
             EditListController c = new EditListController();
             Assert.StartsWith("<strong", ((ContentResult)c.ChangeVendorRate(Form("V_Branch_ID", "1", "new_Rate", "20", "start_date", "2024-03-01", "end_date", "2024-03-10"))).Content);
-            c.ChangeRouteVendorRate(Form("Route_ID", "1", "new_Rate", "30", "start_date", "2024-04-10", "end_date", "2024-04-30"));
-            Assert.Equal(new double?[] { 20, 12, 13, 30, 30, 30 }, Db().VENDOR_ROUTE_ENTRY.OrderBy(x => x.R_ENTRY_V_BRANCH_ID).ToList().Select(x => x.RATE));
+            c.ChangeRouteVendorRate(Form("Route_ID", "1", "new_Rate", "30.3", "start_date", "2024-04-10", "end_date", "2024-04-30"));
+            Assert.Equal(new double?[] { 20, 12, 13, 30.3, 30.3, 30.3 }, Db().VENDOR_ROUTE_ENTRY.OrderBy(x => x.R_ENTRY_V_BRANCH_ID).ToList().Select(x => x.RATE));
             Assert.Equal("Sorry some thing Going Wrong Rate not change Successfully...!",
                 ((ContentResult)c.ChangeRouteVendorRate(Form("Route_ID", "1", "new_Rate", "40", "start_date", "2024-04-30", "end_date", "2024-04-01"))).Content);
         }

@@ -201,7 +201,7 @@ namespace dalviDor.Controllers
         {
             EditListBO objEditListBO = new EditListBO();
             int Route_ID = int.Parse(form["Route_ID"]);
-            double new_Rate = float.Parse(form["new_Rate"]);
+            double new_Rate = double.Parse(form["new_Rate"]);
             DateTime start_date = DateTime.Parse(form["start_date"]);
             DateTime enddate = DateTime.Parse(form["end_date"]);
             if (objEditListBO.ChangeRouteRate(start_date, enddate, Route_ID, new_Rate))
