@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.Linq;
 using System.Web;
 using System.Web.Mvc;
 using TelnoMex.ActionFilter;
@@ -51,6 +53,32 @@ namespace dalviDor.Tests
             ActionExecutingContext page = new ActionExecutingContext { HttpContext = new FakeContext(null) };
             new AdminSessionExpireFilterAttribute().OnActionExecuting(page);
             Assert.Equal("AdminLogin", ((RedirectToRouteResult)page.Result).RouteValues["Action"]);
+        }
+
+        [Fact]
+        public void ChangesNeedAnAdminsPostWithItsToken()
+        {
+            db.BANK_TO_BANK_TRANSCT.Add(new BANK_TO_BANK_TRANSCT { AMOUNT = 1 });
+            db.SaveChanges();
+            SessionHelper.AdminSession = null;
+            Controller[] controllers = { new UserController(), new UserController(), new UserController(), new BankController(), new EditListController() };
+            string[] actions = { "Create", "Edit", "Delete", "Delete_transaction", "OkVendorEntries" };
+            for (int i = 0; i < actions.Length; i++)
+            {
+                ControllerContext cc = Posted(controllers[i], new NameValueCollection { { "USER_ID", "1" }, { "id", "1" }, { "RouteEntryID", "1" } }).ControllerContext;
+                // A post from another site carries no token: refused before the action runs.
+                Assert.Throws<HttpAntiForgeryException>(() => new ControllerActionInvoker().InvokeAction(cc, actions[i]));
+                // The action's filters, as MVC runs them, send a user who is no admin to sign in.
+                ActionDescriptor action = new ReflectedControllerDescriptor(controllers[i].GetType()).FindAction(cc, actions[i]);
+                ActionExecutingContext x = new ActionExecutingContext(cc, action, new Dictionary<string, object>());
+                foreach (IActionFilter f in FilterProviders.Providers.GetFilters(cc, action).Select(f => f.Instance).OfType<IActionFilter>())
+                {
+                    f.OnActionExecuting(x);
+                }
+                Assert.Equal("AdminLogin", ((RedirectToRouteResult)x.Result).RouteValues["Action"]);
+            }
+            Assert.Equal(1, Db().USERs.Count());
+            Assert.Equal(1, Db().BANK_TO_BANK_TRANSCT.Count());
         }
 
         class FakeContext : HttpContextBase

@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Specialized;
 using System.Configuration;
 using System.Reflection;
 using System.Data.SQLite;
 using System.IO;
 using System.Web;
 using System.Web.Mvc;
+using System.Web.Routing;
 using System.Web.SessionState;
 using DalviDor.SessionManagement;
 using DATAMODEL;
@@ -52,6 +54,39 @@ namespace dalviDor.Tests
                 form.Add(pairs[i], pairs[i + 1]);
             }
             return form;
+        }
+
+        // The controller answers a browser's POST of these fields, with no anti-forgery token.
+        protected static T Posted<T>(T c, NameValueCollection form) where T : Controller
+        {
+            c.ControllerContext = new ControllerContext(new PostContext(form), new RouteData(), c);
+            return c;
+        }
+
+        class PostContext : HttpContextWrapper
+        {
+            readonly HttpRequestBase request;
+
+            public PostContext(NameValueCollection form) : base(HttpContext.Current)
+            {
+                request = new PostRequest(form);
+            }
+
+            public override HttpRequestBase Request { get { return request; } }
+        }
+
+        class PostRequest : HttpRequestWrapper
+        {
+            readonly NameValueCollection form;
+
+            public PostRequest(NameValueCollection form) : base(HttpContext.Current.Request)
+            {
+                this.form = form;
+            }
+
+            public override string HttpMethod { get { return "POST"; } }
+
+            public override NameValueCollection Form { get { return form; } }
         }
 
         // A fresh context, so a check reads what the code under test saved.

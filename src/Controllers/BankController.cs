@@ -68,6 +68,9 @@ namespace dalviDor.Controllers
                 ViewBag.Response = "Sorry, balance can not be transfer please try again or check Bank Balance ..!";
             return View();
         }
+        [HttpPost]
+        [AdminSessionExpireFilter]
+        [ValidateAntiForgeryToken]
         public ActionResult Delete_transaction(int id)
         {
             BankBO EntryDeletion = new BankBO();

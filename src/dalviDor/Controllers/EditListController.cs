@@ -153,7 +153,10 @@ namespace dalviDor.Controllers
         }
 
         //
-        // GET: /EditList/OkVendorEntries
+        // POST: /EditList/OkVendorEntries
+        [HttpPost]
+        [AdminSessionExpireFilter]
+        [ValidateAntiForgeryToken]
         public ActionResult OkVendorEntries(int RouteEntryID)
         {
 

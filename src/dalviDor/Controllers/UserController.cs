@@ -29,6 +29,7 @@ namespace dalviDor.Controllers
 
         [AdminSessionExpireFilter]
         [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Create(FormCollection collection)
         {
             try
@@ -101,6 +102,7 @@ namespace dalviDor.Controllers
         }
         [AdminSessionExpireFilter]
         [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Edit(FormCollection collection)
         {
             try
@@ -172,6 +174,7 @@ namespace dalviDor.Controllers
 
         [AdminSessionExpireFilter]
         [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult Delete(FormCollection collection)
         {
             try
