@@ -69,6 +69,11 @@ namespace dalviDor.Tests
                 object json = ((JsonResult)new RoutesController().CheckSlipsValidation(slip, "c", "1", "1", "-1")).Data;
                 Assert.Contains("isExist = " + (slip == "1"), json.ToString());
             }
+
+            // Vendor rows the database refuses take their entry with them, and the answer says so.
+            db.Database.ExecuteSqlCommand("CREATE TRIGGER refuse BEFORE INSERT ON VENDOR_ROUTE_ENTRY BEGIN SELECT RAISE(ABORT, 'refused'); END");
+            Assert.IsType<HttpNotFoundResult>(Enter(s, "5,6,-1"));
+            Assert.Equal(1, Db().ROUTE_ENTREES.Count());
         }
     }
 }

@@ -277,7 +277,7 @@ namespace dalviDor.Content
 
                     bool status = routeEntriesBoObject.AddVENDOR_ROUTE_ENTRY(ListOfVENDOR_ROUTE_ENTRY);
                     if (!status)
-                    { routeEntriesBoObject.DeleteRouteEntry(RouteEntryObj.ID); }
+                    { routeEntriesBoObject.DeleteRouteEntry(RouteEntryObj.ID); return HttpNotFound(); }
                     statBOobject.SerialStockStatusChangedByID(Iss_1.ST_ISSUE_STK_ID);
                     if (Iss_ID2 != -1)
                     {
