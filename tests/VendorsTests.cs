@@ -47,6 +47,7 @@ namespace dalviDor.Tests
             Assert.Equal(0, list[1].MONTHLY_WASTE);
             Assert.Equal(5000m, db.PYMENTs.Single().ADVANCE_AMOUNT);
             Assert.Equal(new byte[] { 1, 2, 3 }, ((FileContentResult)new VendorsController().getImage(list[0].VENDOR_ID.Value)).FileContents);
+            Assert.IsType<HttpNotFoundResult>(new VendorsController().getImage(list[1].VENDOR_ID.Value));
         }
 
         [Fact]
@@ -70,6 +71,14 @@ namespace dalviDor.Tests
             }
             Assert.Equal(new[] { "Main", "Br3", "Br1" }, db.VENDOR_BRANCH.Where(b => b.VENDOR_ID == 1).Select(b => b.VBNAME));
             Assert.Equal(3, db.PYMENTs.Single().V_BRANCH_ID);
+
+            FormCollection bad = F("Bad", "1", "1");
+            bad["Vendor_ID"] = "1";
+            bad["CNIC"] = "changed";
+            bad["Advance_pyment"] = "";
+            Assert.Null(((ViewResult)new VendorsController().AddVendorBranch(bad, null)).Model);
+            Assert.Equal(3, Db().VENDOR_BRANCH.Count());
+            Assert.Null(Db().VENDORs.Find(1).CNIC);
         }
 
         [Fact]
@@ -105,15 +114,31 @@ namespace dalviDor.Tests
             new VendorsController().RenewContract(f, null);
             Assert.Equal(2, db.VENDOR_BRANCH.Find(1).CONTRACT_NO);
             Assert.Equal(2500m, db.PYMENTs.Single(p => p.CONTRACT_NO == 2).ADVANCE_AMOUNT);
+
+            // An edit changes the current contract's advance, and adds a cheque it did not have.
+            f["Advance_pyment"] = "2600";
+            new VendorsController().EditVendor(f, null);
+            f["pyment_type"] = "2";
+            f["issue_date"] = "2024-01-01";
+            new VendorsController().EditVendor(f, null);
+            Assert.Equal(new decimal?[] { 5000, 2600 }, Db().PYMENTs.OrderBy(p => p.CONTRACT_NO).Select(p => p.ADVANCE_AMOUNT));
+            Assert.Equal(700m, Db().BANK_RECORDS.Single(b => b.CONTRACT_NO == 2).AMOUNT);
+
+            // A cheque contract dates from its start; a renewal that fails half way changes nothing.
+            new VendorsController().RenewContract(f, null);
+            Assert.Equal(new DateTime(2024, 1, 1), Db().VENDOR_BRANCH.Find(1).CONTRACT_DATE);
+            f["cash_date"] = "";
+            Assert.Null(((ViewResult)new VendorsController().RenewContract(f, null)).Model);
+            Assert.Equal(3, Db().VENDOR_BRANCH.Find(1).CONTRACT_NO);
         }
 
         [Fact]
         public void OptionLists()
         {
-            Add("Bee", "1", "1");
+            Add("Bee<i>", "1", "1");
             Add("Ant", "1", "2");
-            Assert.EndsWith("'>Ant </option><option value='1'>Bee </option>", new VendorsController().AllVendorsByRouteID(1));
-            Assert.Equal("<option value='1'>Bee </option>", new VendorsController().GetAllVendorsByRouteID(1, 1));
+            Assert.EndsWith("'>Ant </option><option value='1'>Bee&lt;i&gt; </option>", new VendorsController().AllVendorsByRouteID(1));
+            Assert.Equal("<option value='1'>Bee&lt;i&gt; </option>", new VendorsController().GetAllVendorsByRouteID(1, 1));
             db.VENDOR_BRANCH.Find(1).CONTRACT_NO = 3;
             db.SaveChanges();
             Assert.Equal("<option value='3'>3</option><option value='2'>2</option><option value='1'>1</option>",
@@ -123,11 +148,13 @@ namespace dalviDor.Tests
         [Fact]
         public void DeactiveVendors()
         {
-            Add("Dv", "3", "1");
-            var c = new VendorsController();
-            Assert.Single((List<VENDOR_BRANCH>)((ViewResult)c.DeactiveVendors()).Model);
-            c.ControllerContext = new ControllerContext(new HttpContextWrapper(HttpContext.Current), new System.Web.Routing.RouteData(), c);
+            Add("Dv", "3", "1", new Photo());
+            Add("Kept", "3", "1");
+            Assert.Equal(2, ((List<VENDOR_BRANCH>)((ViewResult)new VendorsController().DeactiveVendors()).Model).Count);
+            var c = Posted(new VendorsController(), Form("Dv1", "1"));
             Assert.Equal("Setting", ((RedirectToRouteResult)c.DeactiveVendors(new FormCollection())).RouteValues["controller"]);
+            Assert.Equal(new bool?[] { false, true }, Db().VENDOR_BRANCH.Select(b => b.IS_ACTIVE));
+            Assert.Equal(3, Db().VENDORs.Find(1).IMAGE.Length);
         }
     }
 }

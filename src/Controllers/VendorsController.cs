@@ -5,6 +5,7 @@ using DATAMODEL.CUSTOM_MODEL;
 using TelnoMex.ActionFilter;
 using System;
 using System.Collections.Generic;
+using System.Data.Entity;
 using System.IO;
 using System.Linq;
 using System.Web;
@@ -56,7 +57,7 @@ namespace dalviDor.Controllers {
             }).OrderBy(vb => vb.VBNAME);
 
             foreach (var a in ord) {
-                str += "<option value='" + a.VENDOR_BRANCH_ID + "'>" + a.VBNAME + " " + a.ADDRESS + "</option>";
+                str += "<option value='" + a.VENDOR_BRANCH_ID + "'>" + HttpUtility.HtmlEncode(a.VBNAME) + " " + HttpUtility.HtmlEncode(a.ADDRESS) + "</option>";
             }
             return str;
         }
@@ -76,13 +77,14 @@ namespace dalviDor.Controllers {
             }).OrderBy(vb => vb.VBNAME);
 
             foreach (var a in ord) {
-                str += "<option value='" + a.VENDOR_BRANCH_ID + "'>" + a.VBNAME + " " + a.ADDRESS + "</option>";
+                str += "<option value='" + a.VENDOR_BRANCH_ID + "'>" + HttpUtility.HtmlEncode(a.VBNAME) + " " + HttpUtility.HtmlEncode(a.ADDRESS) + "</option>";
             }
             return str;
         }
 
         [HttpPost]
         public ActionResult AddVendorBranch(FormCollection collection, HttpPostedFileBase file) {
+            DbContextTransaction transaction = null;
             try {
 
                 int Vendor_ID = int.Parse(collection["Vendor_ID"]);
@@ -91,6 +93,7 @@ namespace dalviDor.Controllers {
                 BANK_RECORDS br = new BANK_RECORDS();
                 PYMENT p = new PYMENT();
                 VendorBO objvendor = new VendorBO();
+                transaction = objvendor.BeginTransaction();
                 VENDOR_BRANCH vbr = new VENDOR_BRANCH();
                 vend.CNIC = collection["CNIC"];
 
@@ -121,6 +124,7 @@ namespace dalviDor.Controllers {
                     vbr.CONTRACT_TYPE = contract_type;
 
                     branchid = objvendor.AddnewVendorBranch(vbr);
+                    transaction.Commit();
 
                     return RedirectToAction("index");
                 } else {
@@ -188,11 +192,15 @@ namespace dalviDor.Controllers {
 
                         objvendor.AddnewPyment(p);
                     }
+                    transaction.Commit();
                     return RedirectToAction("PrintVendorContract1", new { VB = branchid });
                 }
 
 
             } catch {
+                if (transaction != null) {
+                    transaction.Dispose();
+                }
                 return View();
             }
         }
@@ -348,6 +356,9 @@ namespace dalviDor.Controllers {
         public ActionResult getImage(int id) {
             VendorBO objVendor = new VendorBO();
             VENDOR vendorget = objVendor.getVendorImage(id);
+            if (vendorget.IMAGE == null) {
+                return HttpNotFound();
+            }
             return File(vendorget.IMAGE, "image/jpg");
         }
 
@@ -434,12 +445,14 @@ namespace dalviDor.Controllers {
                 db.SaveChanges();
 
                 if (pyment_type == 1) {
-                    PYMENT p = db.PYMENTs.Where(pm => pm.V_BRANCH_ID == vbr.VENDOR_BRANCH_ID).FirstOrDefault();
+                    PYMENT p = db.PYMENTs.Where(pm => pm.V_BRANCH_ID == vbr.VENDOR_BRANCH_ID && pm.CONTRACT_NO == vbr.CONTRACT_NO).FirstOrDefault()
+                        ?? db.PYMENTs.Find(objVendor.AddnewPyment(new PYMENT { VENDOR_ID = vbr.VENDOR_ID, V_BRANCH_ID = vbr.VENDOR_BRANCH_ID, CONTRACT_NO = vbr.CONTRACT_NO, BANK_ID = -1, HEAD_NAME_ID = 1, TRANS_DATE = DateTime.Now }).PYMENT_ID);
                     p.ADVANCE_AMOUNT = decimal.Parse(collection["Advance_pyment"]);
                     db.Entry(p).State = System.Data.Entity.EntityState.Modified;
                     db.SaveChanges();
                 } else if (pyment_type == 2) {
-                    BANK_RECORDS p = db.BANK_RECORDS.Where(br => br.V_BRANCH_ID == vbr.VENDOR_BRANCH_ID).FirstOrDefault();
+                    BANK_RECORDS p = db.BANK_RECORDS.Where(br => br.V_BRANCH_ID == vbr.VENDOR_BRANCH_ID && br.CONTRACT_NO == vbr.CONTRACT_NO).FirstOrDefault()
+                        ?? db.BANK_RECORDS.Find(objVendor.AddnewBank(new BANK_RECORDS { VANDOR_ID = vbr.VENDOR_ID, V_BRANCH_ID = vbr.VENDOR_BRANCH_ID, CONTRACT_NO = vbr.CONTRACT_NO, ISSUE_DATE = DateTime.Now, STATUS = 1 }));
                     p.AMOUNT = decimal.Parse(collection["cheque_Amnt"]);
                     p.CHEQUE_NO = collection["cheque_no"];
                     p.CASH_DATE = DateTime.Parse(collection["cash_date"]);
@@ -447,12 +460,14 @@ namespace dalviDor.Controllers {
                     db.Entry(p).State = System.Data.Entity.EntityState.Modified;
                     db.SaveChanges();
                 } else {
-                    PYMENT pyment = db.PYMENTs.Where(pm => pm.V_BRANCH_ID == vbr.VENDOR_BRANCH_ID).FirstOrDefault();
+                    PYMENT pyment = db.PYMENTs.Where(pm => pm.V_BRANCH_ID == vbr.VENDOR_BRANCH_ID && pm.CONTRACT_NO == vbr.CONTRACT_NO).FirstOrDefault()
+                        ?? db.PYMENTs.Find(objVendor.AddnewPyment(new PYMENT { VENDOR_ID = vbr.VENDOR_ID, V_BRANCH_ID = vbr.VENDOR_BRANCH_ID, CONTRACT_NO = vbr.CONTRACT_NO, BANK_ID = -1, HEAD_NAME_ID = 1, TRANS_DATE = DateTime.Now }).PYMENT_ID);
                     pyment.ADVANCE_AMOUNT = decimal.Parse(collection["Advance_pyment"]);
                     db.Entry(pyment).State = System.Data.Entity.EntityState.Modified;
                     db.SaveChanges();
 
-                    BANK_RECORDS bk = db.BANK_RECORDS.Where(br => br.V_BRANCH_ID == vbr.VENDOR_BRANCH_ID).FirstOrDefault();
+                    BANK_RECORDS bk = db.BANK_RECORDS.Where(br => br.V_BRANCH_ID == vbr.VENDOR_BRANCH_ID && br.CONTRACT_NO == vbr.CONTRACT_NO).FirstOrDefault()
+                        ?? db.BANK_RECORDS.Find(objVendor.AddnewBank(new BANK_RECORDS { VANDOR_ID = vbr.VENDOR_ID, V_BRANCH_ID = vbr.VENDOR_BRANCH_ID, CONTRACT_NO = vbr.CONTRACT_NO, ISSUE_DATE = DateTime.Now, STATUS = 1 }));
                     bk.AMOUNT = decimal.Parse(collection["cheque_Amnt"]);
                     bk.CHEQUE_NO = collection["cheque_no"];
                     bk.CASH_DATE = DateTime.Parse(collection["cash_date"]);
@@ -478,8 +493,10 @@ namespace dalviDor.Controllers {
 
         [HttpPost]
         public ActionResult RenewContract(FormCollection collection, HttpPostedFileBase file) {
+            DbContextTransaction transaction = null;
             try {
                 VendorBO objVendor = new VendorBO();
+                transaction = objVendor.BeginTransaction();
                 VENDOR ven = new VENDOR();
                 BANK_RECORDS br = new BANK_RECORDS();
                 PYMENT p = new PYMENT();
@@ -535,6 +552,7 @@ namespace dalviDor.Controllers {
                         ven_03.IMAGE = file_byte;
                     }
                     objVendor.UpdateVendor(ven_03);
+                    transaction.Commit();
 
 
                     return RedirectToAction("index");
@@ -563,7 +581,7 @@ namespace dalviDor.Controllers {
                     }
                     DateTime eDate = DateTime.Parse(collection["end_date"]);
                     vbr.END_DATE = DateTime.Parse(collection["end_date"]);
-                    if (vbr.PYMENT_TYPE != 2 && (collection["start_date"] != null)) {
+                    if (pyment_type != 2 && (collection["start_date"] != null)) {
                         vbr.CONTRACT_DATE = vbr.CONTRACT_DATE = DateTime.Parse(collection["Contract_date"]);
                     } else {
                         vbr.CONTRACT_DATE = DateTime.Parse(collection["start_date"]);
@@ -635,12 +653,16 @@ namespace dalviDor.Controllers {
                         p = objVendor.AddnewPyment(p);
 
                     }
+                    transaction.Commit();
                     return RedirectToAction("PrintVendorContract1", new { VB = vendorbranchid });
 
                 }
 
 
             } catch (Exception) {
+                if (transaction != null) {
+                    transaction.Dispose();
+                }
                 return View();
             }
 
@@ -679,10 +701,9 @@ namespace dalviDor.Controllers {
                     int t = int.Parse(Request.Form[vb.VBNAME + vb.VENDOR_ID]);
 
                     VENDOR v = db.VENDORs.Find(vb.VENDOR_ID);
-                    v.IMAGE = new byte[] { };
+                    vb.IS_ACTIVE = false;
                 } else {
                     VENDOR v = db.VENDORs.Find(vb.VENDOR_ID);
-                    v.IMAGE = null;
                 }
             }
             db.SaveChanges();

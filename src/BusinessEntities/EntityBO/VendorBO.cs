@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data.Entity;
 using System.Linq;
 using DATAMODEL;
 
@@ -8,6 +9,12 @@ namespace BusinessEntities.EntityBO
     public class VendorBO
     {
         db_dalviDorEntities db = new db_dalviDorEntities();
+
+        // Every save of this object's calls joins the transaction until it is committed or disposed.
+        public DbContextTransaction BeginTransaction()
+        {
+            return db.Database.BeginTransaction();
+        }
 
         public List<VENDOR_BRANCH> GetAllVendors()
         {
