@@ -130,6 +130,7 @@ namespace dalviDor.Tests
             f["cash_date"] = "";
             Assert.Null(((ViewResult)new VendorsController().RenewContract(f, null)).Model);
             Assert.Equal(3, Db().VENDOR_BRANCH.Find(1).CONTRACT_NO);
+            Assert.Equal(new int?[] { 1, 2 }, Db().OLD_CONTRACT.Select(o => o.CONTRACT_NO));
         }
 
         [Fact]

@@ -517,6 +517,7 @@ namespace dalviDor.Controllers {
                     o.START_DATE = old_vebr.START_DATE;
                     o.END_DATE = old_vebr.END_DATE;
                 }
+                objVendor.AddOldContract(o);
                 int contract_type = int.Parse(collection["C_Type"]);
                 string imageName = collection["V_Name"];
                 byte[] file_byte = null;

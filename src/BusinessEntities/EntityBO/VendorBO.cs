@@ -80,6 +80,12 @@ namespace BusinessEntities.EntityBO
             return vendor.VENDOR_ID;
         }
 
+        public void AddOldContract(OLD_CONTRACT contract)
+        {
+            db.OLD_CONTRACT.Add(contract);
+            db.SaveChanges();
+        }
+
         public VENDOR getVendorImage(int id)
         {
             return db.VENDORs.Find(id);
