@@ -701,10 +701,7 @@ namespace dalviDor.Controllers {
                 if (Request.Form[vb.VBNAME + vb.VENDOR_ID] != null) {
                     int t = int.Parse(Request.Form[vb.VBNAME + vb.VENDOR_ID]);
 
-                    VENDOR v = db.VENDORs.Find(vb.VENDOR_ID);
                     vb.IS_ACTIVE = false;
-                } else {
-                    VENDOR v = db.VENDORs.Find(vb.VENDOR_ID);
                 }
             }
             db.SaveChanges();
