@@ -12,8 +12,6 @@ namespace TelnoMex.ActionFilter
     {
         public override void OnActionExecuting(ActionExecutingContext filterContext)
         {
-            var ctx = HttpContext.Current;
-
             if (SessionHelper.AdminSession == null)
             {
                 if (filterContext.HttpContext.Request.IsAjaxRequest())
@@ -39,8 +37,6 @@ namespace TelnoMex.ActionFilter
     {
         public override void OnActionExecuting(ActionExecutingContext filterContext)
         {
-            var ctx = HttpContext.Current;
-
             if (SessionHelper.UserSession == null)
             {
                 if (filterContext.HttpContext.Request.IsAjaxRequest())

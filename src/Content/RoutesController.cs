@@ -82,7 +82,6 @@ namespace dalviDor.Content
             StationaryBO statBOobject = new StationaryBO();
             RouteBO routeBoObject = new RouteBO();
 
-            ROUTE_ENTREES objRouteEntry = new ROUTE_ENTREES();
             var oj = new { isExist = false, CurrID = Curr_ID };
             if (int.Parse(slipno) != -1)
             {
@@ -149,7 +148,6 @@ namespace dalviDor.Content
             StationaryBO statBOobject = new StationaryBO();
             RouteBO routeBoObject = new RouteBO();
 
-            ROUTE_ENTREES objRouteEntry = new ROUTE_ENTREES();
             List<CANCEL_SLIP> iss1_1_slipslist = statBOobject.GetAllCancelSlipByIssueStkID(ISSueID1);
             List<VENDOR_ROUTE_ENTRY> iss1_1_enteries = routeBoObject.getAllUsedSlipsByISSueStID(ISSueID1);
 

@@ -129,7 +129,6 @@ namespace dalviDor.Controllers
             {
                 BankBalance.SubCashFromVendor(FromVendorB_ID, TransferBalance);
                 PYMENT payem1 = new PYMENT();
-                payem1.CONTRACT_NO = VendorBO.GetVendorContractNoBYVBID(vBO.VENDOR_BRANCH_ID);
                 payem1.ADVANCE_AMOUNT = (decimal)TransferBalance;
                 payem1.V_BRANCH_ID = vBO.VENDOR_BRANCH_ID;
                 payem1.VENDOR_ID = vBO.VENDOR_ID;

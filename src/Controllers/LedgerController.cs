@@ -27,7 +27,6 @@ namespace dalviDor.Controllers
         {
             ReportsBO REpt = new ReportsBO();
             VendorBO VEnd = new VendorBO();
-            Ledger ledger = new Ledger();
             DateTime startDate = DateTime.Parse(form["Start_date"]);
             DateTime endDate = DateTime.Parse(form["End_date"]);
 
@@ -52,7 +51,6 @@ namespace dalviDor.Controllers
         public PartialViewResult RouteWiseFullLedger(FormCollection form)
         {
             ReportsBO RouteReport = new ReportsBO();
-            Ledger ledger = new Ledger();
             DateTime startDate = DateTime.Parse(form["Start_date"]);
             DateTime endDate = DateTime.Parse(form["End_date"]);
 

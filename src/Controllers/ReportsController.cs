@@ -25,11 +25,10 @@ namespace dalviDor.Controllers
 {
  return View();
 }
-        [HttpPostAttribute]
+        [HttpPost]
         public ActionResult RouteWiseCapital(FormCollection form)
         {
             int Route_ID = int.Parse(form["Route_ID"]);
-            ReportsBO _objreport = new ReportsBO();
             RouteBO objRoute= new RouteBO();
          return View("_RouteWiseCapitalReports", objRoute.getRouteByID(Route_ID));
 
@@ -44,7 +43,6 @@ namespace dalviDor.Controllers
       {
           ReportsBO _objreport = new ReportsBO();
           RouteBO objRoute = new RouteBO();
-          Ledger objledger = new Ledger();
           this.ViewBag.MonthName = form["MonthName"];
           this.ViewBag.year = form["YearName"];
          

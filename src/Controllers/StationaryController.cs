@@ -87,8 +87,7 @@ namespace dalviDor.Controllers
             if (bo.AddIssueStockByStockID(issue_type, end_serial,_routeID))
                 return RedirectToAction("Issue_Stock");
             ViewBag.not_issue = "Serial can Not Issue";
-            StationaryBO bo1 = new StationaryBO();
-            return View("Main_Stock", bo1.getMainStock());
+            return View("Main_Stock", bo.getMainStock());
         }
 
         public ActionResult CancelSlip(int Issue_St_id)

@@ -227,7 +227,6 @@ namespace dalviDor.Controllers {
             VENDOR_BRANCH vbr = new VENDOR_BRANCH();
 
             int contract_type = int.Parse(collection["C_Type"]);
-            string imageName = collection["V_Name"];
 
             byte[] file_byte = null;
             if (file != null) {
@@ -288,7 +287,6 @@ namespace dalviDor.Controllers {
                 if (collection["start_date"] != "") {
                     vbr.START_DATE = DateTime.Parse(collection["start_date"]);
                 }
-                DateTime eDate = DateTime.Parse(collection["end_date"]);
                 vbr.END_DATE = DateTime.Parse(collection["end_date"]);
                 vbr.PYMENT_TYPE = pyment_type;
                 vbr.IS_ACTIVE = true;
@@ -394,7 +392,6 @@ namespace dalviDor.Controllers {
         public ActionResult EditVendor(FormCollection collection, HttpPostedFileBase file) {
             db_dalviDorEntities db = new db_dalviDorEntities();
             VendorBO objVendor = new VendorBO();
-            VENDOR vend = new VENDOR();
             int vendorbranchid = int.Parse(collection["V_BRANCH_ID"]);
             int contract_type = int.Parse(collection["C_Type"]);
             VENDOR_BRANCH vbr = db.VENDOR_BRANCH.Find(vendorbranchid);
@@ -497,7 +494,6 @@ namespace dalviDor.Controllers {
             try {
                 VendorBO objVendor = new VendorBO();
                 transaction = objVendor.BeginTransaction();
-                VENDOR ven = new VENDOR();
                 BANK_RECORDS br = new BANK_RECORDS();
                 PYMENT p = new PYMENT();
                 OLD_CONTRACT o = new OLD_CONTRACT();
@@ -519,7 +515,6 @@ namespace dalviDor.Controllers {
                 }
                 objVendor.AddOldContract(o);
                 int contract_type = int.Parse(collection["C_Type"]);
-                string imageName = collection["V_Name"];
                 byte[] file_byte = null;
                 if (file != null) {
                     BinaryReader reader = new BinaryReader(file.InputStream);
@@ -545,14 +540,14 @@ namespace dalviDor.Controllers {
 
                     VENDOR_BRANCH v_branch = objVendor.UpdateVendor_Branch(vbr, contract_type);
 
-                    VENDOR ven_03 = new VENDOR();
-                    ven_03.VENDOR_ID = (int)v_branch.VENDOR_ID; 
-                    ven_03.CNIC = collection["CNIC"];
+                    VENDOR ven = new VENDOR();
+                    ven.VENDOR_ID = (int)v_branch.VENDOR_ID; 
+                    ven.CNIC = collection["CNIC"];
 
                     if (file != null) {
-                        ven_03.IMAGE = file_byte;
+                        ven.IMAGE = file_byte;
                     }
-                    objVendor.UpdateVendor(ven_03);
+                    objVendor.UpdateVendor(ven);
                     transaction.Commit();
 
 
@@ -580,10 +575,9 @@ namespace dalviDor.Controllers {
                     if (collection["start_date"] != "") {
                         vbr.START_DATE = DateTime.Parse(collection["start_date"]);
                     }
-                    DateTime eDate = DateTime.Parse(collection["end_date"]);
                     vbr.END_DATE = DateTime.Parse(collection["end_date"]);
                     if (pyment_type != 2 && (collection["start_date"] != null)) {
-                        vbr.CONTRACT_DATE = vbr.CONTRACT_DATE = DateTime.Parse(collection["Contract_date"]);
+                        vbr.CONTRACT_DATE = DateTime.Parse(collection["Contract_date"]);
                     } else {
                         vbr.CONTRACT_DATE = DateTime.Parse(collection["start_date"]);
                     }
@@ -595,22 +589,22 @@ namespace dalviDor.Controllers {
                     vbr.CONTRACT_NO = old_vebr.CONTRACT_NO + 1;
 
                     VENDOR_BRANCH v_branch = objVendor.UpdateVendor_Branch(vbr, contract_type);
-                    VENDOR ven_03 = new VENDOR();
+                    VENDOR ven = new VENDOR();
 
-                    ven_03.VENDOR_ID = (int)v_branch.VENDOR_ID;
+                    ven.VENDOR_ID = (int)v_branch.VENDOR_ID;
 
-                    ven_03.CNIC = collection["CNIC"];
+                    ven.CNIC = collection["CNIC"];
 
                     if (file != null) {
-                        ven_03.IMAGE = file_byte;
+                        ven.IMAGE = file_byte;
                     }
-                    objVendor.UpdateVendor(ven_03);
+                    objVendor.UpdateVendor(ven);
 
                     if (pyment_type == 1) {
 
                         p.ADVANCE_AMOUNT = decimal.Parse(collection["Advance_pyment"]);
                         p.HEAD_NAME_ID = 1;
-                        p.VENDOR_ID = ven_03.VENDOR_ID;
+                        p.VENDOR_ID = ven.VENDOR_ID;
                         p.V_BRANCH_ID = vendorbranchid;
                         p.BANK_ID = -1;
                         p.CONTRACT_NO = v_branch.CONTRACT_NO;
@@ -619,7 +613,7 @@ namespace dalviDor.Controllers {
 
                         objVendor.AddnewPyment(p);
                     } else if (pyment_type == 2) {
-                        br.VANDOR_ID = ven_03.VENDOR_ID;
+                        br.VANDOR_ID = ven.VENDOR_ID;
                         br.V_BRANCH_ID = vendorbranchid;
                         br.AMOUNT = decimal.Parse(collection["cheque_Amnt"]);
                         br.ISSUE_DATE = DateTime.Parse(collection["issue_date"]);
@@ -631,7 +625,7 @@ namespace dalviDor.Controllers {
                         br.IS_ACTIVE = true;
                         objVendor.AddnewBank(br);
                     } else {
-                        br.VANDOR_ID = ven_03.VENDOR_ID;
+                        br.VANDOR_ID = ven.VENDOR_ID;
                         br.V_BRANCH_ID = vendorbranchid;
                         br.AMOUNT = decimal.Parse(collection["cheque_Amnt"]);
                         br.ISSUE_DATE = DateTime.Parse(collection["issue_date"]);
@@ -645,7 +639,7 @@ namespace dalviDor.Controllers {
 
                         p.ADVANCE_AMOUNT = decimal.Parse(collection["Advance_pyment"]);
                         p.HEAD_NAME_ID = 1;
-                        p.VENDOR_ID = ven_03.VENDOR_ID;
+                        p.VENDOR_ID = ven.VENDOR_ID;
                         p.V_BRANCH_ID = vendorbranchid;
                         p.BANK_ID = banck_record;
                         p.TRANS_DATE = DateTime.Parse(collection["Pyment_Date"]);
