@@ -31,7 +31,7 @@ namespace BusinessEntities.SettingBO
             db.SaveChanges();
         }
 
-        public void AddnewDriver(VEHICLE vehicle)
+        public void AddnewVehicle(VEHICLE vehicle)
         {
             db.VEHICLEs.Add(vehicle);
             db.SaveChanges();

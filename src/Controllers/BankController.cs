@@ -31,17 +31,17 @@ namespace dalviDor.Controllers
         [HttpPost]
         public ActionResult AddBalanceToBank(FormCollection form)
         {
-            BusinessEntities.SettingBO.SettingBO staticVendAndRouteNameAdding = new BusinessEntities.SettingBO.SettingBO();
+            BusinessEntities.SettingBO.SettingBO settingBO = new BusinessEntities.SettingBO.SettingBO();
             BANKS_NAME TrickFix = new BANKS_NAME();
             BANK_TO_BANK_TRANSCT bnkToBnktrans = new BANK_TO_BANK_TRANSCT();
-            staticVendAndRouteNameAdding.AddnewBankName(TrickFix);
+            settingBO.AddnewBankName(TrickFix);
             bnkToBnktrans.AMOUNT = decimal.Parse(form["Amount"]);
             bnkToBnktrans.TRANSACT_DATE = DateTime.Parse(form["Trans_Date"]);
             bnkToBnktrans.TRANSCT_TYPE = "NB";
             bnkToBnktrans.CREATED_BY=DalviDor.SessionManagement.SessionHelper.UserSession.USER_ID;
             bnkToBnktrans.TRANSACT_TEXT = form["TRANSACT_TEXT"];
             bnkToBnktrans.BANKID_TO = int.Parse(form["BANKID_TO"]);
-            staticVendAndRouteNameAdding.AddnewBankTransact(bnkToBnktrans);
+            settingBO.AddnewBankTransact(bnkToBnktrans);
             return View("BankToBankTransact");
         }
 

@@ -41,9 +41,9 @@ namespace dalviDor.Controllers
         public ActionResult AddNewVehicle(FormCollection form)
         {
             SettingBO bo = new SettingBO();
-            VEHICLE _Drivr = new VEHICLE();
-            _Drivr.VEHICLE_NO = form["Vehicle_no"];
-            bo.AddnewDriver(_Drivr);
+            VEHICLE _vehicle = new VEHICLE();
+            _vehicle.VEHICLE_NO = form["Vehicle_no"];
+            bo.AddnewVehicle(_vehicle);
             return View("VehicleSetting", bo.getAllVehicles());
         }
         public ActionResult VehicleSetting()
