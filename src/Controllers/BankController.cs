@@ -4,6 +4,7 @@ using System.Web;
 using System.Web.Mvc;
 using DATAMODEL;
 using BusinessEntities.EntityBO;
+using BusinessEntities.EnumClasses;
 using TelnoMex.ActionFilter;
 using System.Web.Routing;
 
@@ -101,7 +102,7 @@ namespace dalviDor.Controllers
             cheque.BANK_NAME_ID = int.Parse(form["Bank_ID"]);
             cheque.ISSUE_DATE = DateTime.Now;
             cheque.IS_ACTIVE = true;
-            cheque.STATUS = 1;
+            cheque.STATUS = (int)ChequeStatus.Active;
             cheque.V_BRANCH_ID = int.Parse(form["VENDOR_BRANCH_ID"]);
             cheque.VANDOR_ID = int.Parse(form["VENDOR_ID"]);
             cheque.CONTRACT_NO = VendorBO.GetVendorContractNoBYVBID(cheque.V_BRANCH_ID.Value);
@@ -148,7 +149,7 @@ namespace dalviDor.Controllers
                 bankrecord.V_BRANCH_ID = vBO.VENDOR_BRANCH_ID;
                 bankrecord.VANDOR_ID = vBO.VENDOR_ID;
                 bankrecord.CONTRACT_NO = VendorBO.GetVendorContractNoBYVBID(vBO.VENDOR_BRANCH_ID);
-                bankrecord.STATUS = 1;
+                bankrecord.STATUS = (int)ChequeStatus.Active;
                 bankrecord.IS_ACTIVE = true;
                 bankrecord.ISSUE_DATE = DateTime.Now;
                 BankBalance.AddnewCheque(bankrecord);
@@ -174,7 +175,7 @@ namespace dalviDor.Controllers
                 bankrecord2.V_BRANCH_ID = vBO.VENDOR_BRANCH_ID;
                 bankrecord2.VANDOR_ID = vBO.VENDOR_ID;
                 bankrecord2.CONTRACT_NO = VendorBO.GetVendorContractNoBYVBID(vBO.VENDOR_BRANCH_ID);
-                bankrecord2.STATUS = 1;
+                bankrecord2.STATUS = (int)ChequeStatus.Active;
                 bankrecord2.IS_ACTIVE = true;
                 bankrecord2.ISSUE_DATE = DateTime.Now;
                 BankBalance.AddnewCheque(bankrecord2);
@@ -190,7 +191,7 @@ namespace dalviDor.Controllers
             int ToVendorB_ID = int.Parse(form["VendorB_ID"]);
             VENDOR_BRANCH vBO = v_BO.GetVendorBranchByID(ToVendorB_ID);
             decimal? CashAdvance = vBO.PYMENTs.Where(bnkk => bnkk.IS_ACTIVE == true).Sum(p => p.ADVANCE_AMOUNT);
-            balance = (double)CashAdvance + Convert.ToDouble(vBO.BANK_RECORDS.Where(bnkk => ((bnkk.STATUS == 1) && (bnkk.IS_ACTIVE == true))).Sum(p => p.AMOUNT)) - Convert.ToDouble(vBO.VENDOR_ROUTE_ENTRY.Where(vre => vre.IS_VERIFY == true).Sum((tw) => tw.V_WEIGHT * tw.RATE));
+            balance = (double)CashAdvance + Convert.ToDouble(vBO.BANK_RECORDS.Where(bnkk => ((bnkk.STATUS == (int)ChequeStatus.Active) && (bnkk.IS_ACTIVE == true))).Sum(p => p.AMOUNT)) - Convert.ToDouble(vBO.VENDOR_ROUTE_ENTRY.Where(vre => vre.IS_VERIFY == true).Sum((tw) => tw.V_WEIGHT * tw.RATE));
             ViewBag.RAmont = balance;
             return PartialView("_CashTransfer", vBO);
         }
@@ -227,7 +228,7 @@ namespace dalviDor.Controllers
             cheque.CASH_DATE = DateTime.Parse(form["CashDate"]);
             cheque.BANK_NAME_ID = int.Parse(form["BankNameID"]);
             cheque.ISSUE_DATE = DateTime.Parse(form["issueDate"]);
-            cheque.STATUS = 1;
+            cheque.STATUS = (int)ChequeStatus.Active;
             cheque.IS_ACTIVE = true;
             cheque.V_BRANCH_ID = int.Parse(form["V_BRANCH_ID"]);
             cheque.VANDOR_ID = int.Parse(form["VENDOR_ID"]);

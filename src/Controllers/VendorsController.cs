@@ -1,5 +1,6 @@
 using BusinessEntities;
 using BusinessEntities.EntityBO;
+using BusinessEntities.EnumClasses;
 using DATAMODEL;
 using DATAMODEL.CUSTOM_MODEL;
 using TelnoMex.ActionFilter;
@@ -168,7 +169,7 @@ namespace dalviDor.Controllers {
                         br.CHEQUE_NO = collection["cheque_no"];
                         br.CASH_DATE = DateTime.Parse(collection["cash_date"]);
                         br.BANK_NAME_ID = int.Parse(collection["Bank_ID"]);
-                        br.STATUS = 1;
+                        br.STATUS = (int)ChequeStatus.Active;
                         objvendor.AddnewBank(br);
                     } else {
                         br.VANDOR_ID = Vendor_ID;
@@ -179,7 +180,7 @@ namespace dalviDor.Controllers {
                         br.CHEQUE_NO = collection["cheque_no"];
                         br.CASH_DATE = DateTime.Parse(collection["cash_date"]);
                         br.BANK_NAME_ID = int.Parse(collection["Bank_ID"]);
-                        br.STATUS = 1;
+                        br.STATUS = (int)ChequeStatus.Active;
                         int banck_record = objvendor.AddnewBank(br);
 
                         p.ADVANCE_AMOUNT = decimal.Parse(collection["Advance_pyment"]);
@@ -323,7 +324,7 @@ namespace dalviDor.Controllers {
                     br.CHEQUE_NO = collection["cheque_no"];
                     br.CASH_DATE = DateTime.Parse(collection["cash_date"]);
                     br.BANK_NAME_ID = int.Parse(collection["Bank_ID"]);
-                    br.STATUS = 1;
+                    br.STATUS = (int)ChequeStatus.Active;
                     objvendor.AddnewBank(br);
                 } else {
                     br.VANDOR_ID = vendorid;
@@ -334,7 +335,7 @@ namespace dalviDor.Controllers {
                     br.CHEQUE_NO = collection["cheque_no"];
                     br.CASH_DATE = DateTime.Parse(collection["cash_date"]);
                     br.BANK_NAME_ID = int.Parse(collection["Bank_ID"]);
-                    br.STATUS = 1;
+                    br.STATUS = (int)ChequeStatus.Active;
                     int banck_record = objvendor.AddnewBank(br);
 
                     p.ADVANCE_AMOUNT = decimal.Parse(collection["Advance_pyment"]);
@@ -449,7 +450,7 @@ namespace dalviDor.Controllers {
                     db.SaveChanges();
                 } else if (pyment_type == 2) {
                     BANK_RECORDS p = db.BANK_RECORDS.Where(br => br.V_BRANCH_ID == vbr.VENDOR_BRANCH_ID && br.CONTRACT_NO == vbr.CONTRACT_NO).FirstOrDefault()
-                        ?? db.BANK_RECORDS.Find(objVendor.AddnewBank(new BANK_RECORDS { VANDOR_ID = vbr.VENDOR_ID, V_BRANCH_ID = vbr.VENDOR_BRANCH_ID, CONTRACT_NO = vbr.CONTRACT_NO, ISSUE_DATE = DateTime.Now, STATUS = 1 }));
+                        ?? db.BANK_RECORDS.Find(objVendor.AddnewBank(new BANK_RECORDS { VANDOR_ID = vbr.VENDOR_ID, V_BRANCH_ID = vbr.VENDOR_BRANCH_ID, CONTRACT_NO = vbr.CONTRACT_NO, ISSUE_DATE = DateTime.Now, STATUS = (int)ChequeStatus.Active }));
                     p.AMOUNT = decimal.Parse(collection["cheque_Amnt"]);
                     p.CHEQUE_NO = collection["cheque_no"];
                     p.CASH_DATE = DateTime.Parse(collection["cash_date"]);
@@ -464,7 +465,7 @@ namespace dalviDor.Controllers {
                     db.SaveChanges();
 
                     BANK_RECORDS bk = db.BANK_RECORDS.Where(br => br.V_BRANCH_ID == vbr.VENDOR_BRANCH_ID && br.CONTRACT_NO == vbr.CONTRACT_NO).FirstOrDefault()
-                        ?? db.BANK_RECORDS.Find(objVendor.AddnewBank(new BANK_RECORDS { VANDOR_ID = vbr.VENDOR_ID, V_BRANCH_ID = vbr.VENDOR_BRANCH_ID, CONTRACT_NO = vbr.CONTRACT_NO, ISSUE_DATE = DateTime.Now, STATUS = 1 }));
+                        ?? db.BANK_RECORDS.Find(objVendor.AddnewBank(new BANK_RECORDS { VANDOR_ID = vbr.VENDOR_ID, V_BRANCH_ID = vbr.VENDOR_BRANCH_ID, CONTRACT_NO = vbr.CONTRACT_NO, ISSUE_DATE = DateTime.Now, STATUS = (int)ChequeStatus.Active }));
                     bk.AMOUNT = decimal.Parse(collection["cheque_Amnt"]);
                     bk.CHEQUE_NO = collection["cheque_no"];
                     bk.CASH_DATE = DateTime.Parse(collection["cash_date"]);
@@ -620,7 +621,7 @@ namespace dalviDor.Controllers {
                         br.CHEQUE_NO = collection["cheque_no"];
                         br.CASH_DATE = DateTime.Parse(collection["cash_date"]);
                         br.BANK_NAME_ID = int.Parse(collection["Bank_ID"]);
-                        br.STATUS = 1;
+                        br.STATUS = (int)ChequeStatus.Active;
                         br.CONTRACT_NO = v_branch.CONTRACT_NO;
                         br.IS_ACTIVE = true;
                         objVendor.AddnewBank(br);
@@ -632,7 +633,7 @@ namespace dalviDor.Controllers {
                         br.CHEQUE_NO = collection["cheque_no"];
                         br.CASH_DATE = DateTime.Parse(collection["cash_date"]);
                         br.BANK_NAME_ID = int.Parse(collection["Bank_ID"]);
-                        br.STATUS = 1;
+                        br.STATUS = (int)ChequeStatus.Active;
                         br.IS_ACTIVE = true;
                         br.CONTRACT_NO = v_branch.CONTRACT_NO;
                         int banck_record = objVendor.AddnewBank(br);

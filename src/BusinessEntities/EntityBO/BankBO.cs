@@ -97,7 +97,7 @@ namespace BusinessEntities.EntityBO
             VENDOR_BRANCH vb = db.VENDOR_BRANCH.Find(id);
             VendorCreditDebitCM cm = new VendorCreditDebitCM();
             cm.TotalDebit = vb.PYMENTs.Where(p => p.IS_ACTIVE == true).Sum(p => p.ADVANCE_AMOUNT ?? 0)
-                + vb.BANK_RECORDS.Where(b => b.STATUS == 1 && b.IS_ACTIVE == true).Sum(b => b.AMOUNT ?? 0);
+                + vb.BANK_RECORDS.Where(b => b.STATUS == (int)ChequeStatus.Active && b.IS_ACTIVE == true).Sum(b => b.AMOUNT ?? 0);
             cm.Totalcredit = (decimal)vb.VENDOR_ROUTE_ENTRY.Where(v => v.IS_VERIFY == true).Sum(v => (v.V_WEIGHT * v.RATE) ?? 0);
             return cm;
         }
