@@ -129,7 +129,7 @@ namespace dalviDor.Controllers
 
 
 
-                DATAMODEL.ROUTE_ENTREES objRE = objEditListBO.EditVendorEntry(vendor_Weight_Total, R_Machine_Weight, RouteEntryID);
+                ROUTE_ENTREES objRE = objEditListBO.EditVendorEntry(vendor_Weight_Total, R_Machine_Weight, RouteEntryID);
 
                 if (objRE != null)
                 {

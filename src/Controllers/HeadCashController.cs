@@ -43,7 +43,7 @@ namespace dalviDor.Controllers
 
             try
             {
-                DATAMODEL.CASH_HEAD cash_HEAD = new DATAMODEL.CASH_HEAD();
+                CASH_HEAD cash_HEAD = new CASH_HEAD();
                 cash_HEAD.TotalCashAmount = decimal.Parse(collection["amount"]);
                 cash_HEAD.NAME_HEAD_ID = int.Parse(collection["Head_Name_ID"]);
                 cash_HEAD.Entry_Date = DateTime.Parse(collection["entry_Date"]);

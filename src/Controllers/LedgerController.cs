@@ -86,7 +86,7 @@ namespace dalviDor.Controllers
             Ledger ledger = new Ledger();
             ViewBag.MonthName = form["MonthName"];
             ViewBag.year = form["YearName"];
-            bool Weight = bool.Parse((form["ISWithWeight"]));
+            bool Weight = bool.Parse(form["ISWithWeight"]);
             DateTime startDate = DateTime.Parse(form["Start_date"]);
             DateTime endDate = DateTime.Parse(form["End_date"]);
 
@@ -111,7 +111,7 @@ namespace dalviDor.Controllers
             ViewBag.MonthName = form["MonthName"];
             ViewBag.year = form["YearName"];
 
-            bool Weight = bool.Parse((form["ISWithWeight"]));
+            bool Weight = bool.Parse(form["ISWithWeight"]);
 
             DateTime startDate = DateTime.Parse(form["Start_date"]);
             DateTime endDate = DateTime.Parse(form["End_date"]);

@@ -34,7 +34,7 @@ namespace dalviDor.Controllers
         {
             try
             {
-                DATAMODEL.USER objUser = new DATAMODEL.USER();
+                USER objUser = new USER();
                 BusinessEntities.EntityBO.UserBO objUserBO = new BusinessEntities.EntityBO.UserBO();
 
                 objUser.CNIC = collection["CNIC"];
@@ -108,7 +108,7 @@ namespace dalviDor.Controllers
             try
             {
 
-                DATAMODEL.USER objUser = new DATAMODEL.USER();
+                USER objUser = new USER();
                 BusinessEntities.EntityBO.UserBO objUserBO = new BusinessEntities.EntityBO.UserBO();
                 objUser.USER_ID = int.Parse(collection["USER_ID"]);
                 objUser.CNIC = collection["CNIC"];
