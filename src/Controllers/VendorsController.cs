@@ -443,14 +443,12 @@ namespace dalviDor.Controllers {
                 db.SaveChanges();
 
                 if (pyment_type == 1) {
-                    PYMENT p = db.PYMENTs.Where(pm => pm.V_BRANCH_ID == vbr.VENDOR_BRANCH_ID && pm.CONTRACT_NO == vbr.CONTRACT_NO).FirstOrDefault()
-                        ?? db.PYMENTs.Find(objVendor.AddnewPyment(new PYMENT { VENDOR_ID = vbr.VENDOR_ID, V_BRANCH_ID = vbr.VENDOR_BRANCH_ID, CONTRACT_NO = vbr.CONTRACT_NO, BANK_ID = -1, HEAD_NAME_ID = 1, TRANS_DATE = DateTime.Now }).PYMENT_ID);
+                    PYMENT p = CurrentContractPyment(db, objVendor, vbr);
                     p.ADVANCE_AMOUNT = decimal.Parse(collection["Advance_pyment"]);
                     db.Entry(p).State = System.Data.Entity.EntityState.Modified;
                     db.SaveChanges();
                 } else if (pyment_type == 2) {
-                    BANK_RECORDS p = db.BANK_RECORDS.Where(br => br.V_BRANCH_ID == vbr.VENDOR_BRANCH_ID && br.CONTRACT_NO == vbr.CONTRACT_NO).FirstOrDefault()
-                        ?? db.BANK_RECORDS.Find(objVendor.AddnewBank(new BANK_RECORDS { VANDOR_ID = vbr.VENDOR_ID, V_BRANCH_ID = vbr.VENDOR_BRANCH_ID, CONTRACT_NO = vbr.CONTRACT_NO, ISSUE_DATE = DateTime.Now, STATUS = (int)ChequeStatus.Active }));
+                    BANK_RECORDS p = CurrentContractCheque(db, objVendor, vbr);
                     p.AMOUNT = decimal.Parse(collection["cheque_Amnt"]);
                     p.CHEQUE_NO = collection["cheque_no"];
                     p.CASH_DATE = DateTime.Parse(collection["cash_date"]);
@@ -458,14 +456,12 @@ namespace dalviDor.Controllers {
                     db.Entry(p).State = System.Data.Entity.EntityState.Modified;
                     db.SaveChanges();
                 } else {
-                    PYMENT pyment = db.PYMENTs.Where(pm => pm.V_BRANCH_ID == vbr.VENDOR_BRANCH_ID && pm.CONTRACT_NO == vbr.CONTRACT_NO).FirstOrDefault()
-                        ?? db.PYMENTs.Find(objVendor.AddnewPyment(new PYMENT { VENDOR_ID = vbr.VENDOR_ID, V_BRANCH_ID = vbr.VENDOR_BRANCH_ID, CONTRACT_NO = vbr.CONTRACT_NO, BANK_ID = -1, HEAD_NAME_ID = 1, TRANS_DATE = DateTime.Now }).PYMENT_ID);
+                    PYMENT pyment = CurrentContractPyment(db, objVendor, vbr);
                     pyment.ADVANCE_AMOUNT = decimal.Parse(collection["Advance_pyment"]);
                     db.Entry(pyment).State = System.Data.Entity.EntityState.Modified;
                     db.SaveChanges();
 
-                    BANK_RECORDS bk = db.BANK_RECORDS.Where(br => br.V_BRANCH_ID == vbr.VENDOR_BRANCH_ID && br.CONTRACT_NO == vbr.CONTRACT_NO).FirstOrDefault()
-                        ?? db.BANK_RECORDS.Find(objVendor.AddnewBank(new BANK_RECORDS { VANDOR_ID = vbr.VENDOR_ID, V_BRANCH_ID = vbr.VENDOR_BRANCH_ID, CONTRACT_NO = vbr.CONTRACT_NO, ISSUE_DATE = DateTime.Now, STATUS = (int)ChequeStatus.Active }));
+                    BANK_RECORDS bk = CurrentContractCheque(db, objVendor, vbr);
                     bk.AMOUNT = decimal.Parse(collection["cheque_Amnt"]);
                     bk.CHEQUE_NO = collection["cheque_no"];
                     bk.CASH_DATE = DateTime.Parse(collection["cash_date"]);
@@ -479,6 +475,18 @@ namespace dalviDor.Controllers {
 
 
 
+
+        // The payment of the branch's current contract; one is added when that contract has none.
+        static PYMENT CurrentContractPyment(db_dalviDorEntities db, VendorBO objVendor, VENDOR_BRANCH vbr) {
+            return db.PYMENTs.Where(pm => pm.V_BRANCH_ID == vbr.VENDOR_BRANCH_ID && pm.CONTRACT_NO == vbr.CONTRACT_NO).FirstOrDefault()
+                ?? db.PYMENTs.Find(objVendor.AddnewPyment(new PYMENT { VENDOR_ID = vbr.VENDOR_ID, V_BRANCH_ID = vbr.VENDOR_BRANCH_ID, CONTRACT_NO = vbr.CONTRACT_NO, BANK_ID = -1, HEAD_NAME_ID = 1, TRANS_DATE = DateTime.Now }).PYMENT_ID);
+        }
+
+        // The cheque of the branch's current contract; one is added when that contract has none.
+        static BANK_RECORDS CurrentContractCheque(db_dalviDorEntities db, VendorBO objVendor, VENDOR_BRANCH vbr) {
+            return db.BANK_RECORDS.Where(br => br.V_BRANCH_ID == vbr.VENDOR_BRANCH_ID && br.CONTRACT_NO == vbr.CONTRACT_NO).FirstOrDefault()
+                ?? db.BANK_RECORDS.Find(objVendor.AddnewBank(new BANK_RECORDS { VANDOR_ID = vbr.VENDOR_ID, V_BRANCH_ID = vbr.VENDOR_BRANCH_ID, CONTRACT_NO = vbr.CONTRACT_NO, ISSUE_DATE = DateTime.Now, STATUS = (int)ChequeStatus.Active }));
+        }
 
         public ActionResult RenewContract(int id) {
             VendorBO objvendor = new VendorBO();
